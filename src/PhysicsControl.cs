@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no behaviour yet.
+/// </summary>
+public class PhysicsControl : MonoBehaviour {
+}
