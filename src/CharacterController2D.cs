@@ -37,16 +37,16 @@ public class CharacterController2D : MonoBehaviour {
 				grounded = false;
 				
 				if(useForce){
-					// With force mode the jump is an impulse-like push, so jumpSpeed acts as a
-					// force, not a velocity.
-					playerBody.AddForce(new Vector2(moveX * moveSpeed, jumpSpeed));
+					// With force mode the jump is an impulse, so jumpSpeed is divided by the body's
+					// mass.
+					playerBody.AddForce(new Vector2(moveX * moveSpeed, jumpSpeed), ForceMode2D.Impulse);
 				}
 				else{
 					playerBody.velocity = new Vector2(moveX * moveSpeed, jumpSpeed);
 				}
 			}
 			else if(useForce)
-				playerBody.AddForce(new Vector2(moveX * moveSpeed, playerBody.velocity.y));
+				playerBody.AddForce(new Vector2(moveX * moveSpeed, 0));
 			else
 				playerBody.velocity = new Vector2(moveX * moveSpeed, playerBody.velocity.y);
 			

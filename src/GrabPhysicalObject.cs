@@ -65,7 +65,7 @@ public class GrabPhysicalObject : MonoBehaviour {
 		}
 		
 		// The marker stays visible when the button is up.
-		if(!Input.GetMouseButton(0))
+		if(!Input.GetMouseButtonDown(0))
 			return;
 		
 		//If the object we are looking at has a rigidbody attached
@@ -92,9 +92,8 @@ public class GrabPhysicalObject : MonoBehaviour {
 			//Attach the anchor of this object to the object hit (so that they are connected at the point they were hit)
 			if(attachToCenterOfMass)
 			{
-				// centerOfMass is local to the hit body, yet it is turned by this object's
-				// transform.
-				anchor = transform.TransformDirection(hit.rigidbody.centerOfMass) + hit.rigidbody.transform.position;
+				// centerOfMass is local to the hit body, so it is turned by that body's transform.
+				anchor = hit.rigidbody.transform.TransformDirection(hit.rigidbody.centerOfMass) + hit.rigidbody.transform.position;
 				anchor = springJoint.transform.InverseTransformPoint(anchor);
 				springJoint.anchor = anchor;
 			}

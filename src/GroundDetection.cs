@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Any non-Ground contact clears grounded, so touching a wall mid-air keeps the player unable to
-/// jump.
+/// Touching Ground sets grounded and leaving it clears it; other contacts leave it as it is.
 /// </summary>
 public class GroundDetection : MonoBehaviour {
 	public CharacterController2D character2D;
@@ -10,8 +9,11 @@ public class GroundDetection : MonoBehaviour {
 	 void OnCollisionEnter2D(Collision2D coll) {
          if(coll.gameObject.tag == "Ground")
          	character2D.grounded = true;
-         else
-           	character2D.grounded = false;           
     }
+	
+	void OnCollisionExit2D(Collision2D coll) {
+		if(coll.gameObject.tag == "Ground")
+			character2D.grounded = false;
+	}
 		
 }

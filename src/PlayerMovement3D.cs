@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// groundContact is cleared every Update and set again by OnCollisionStay, so the player is treated
-/// as grounded only while touching Ground.
+/// as grounded only while touching Ground, whatever else it touches.
 /// </summary>
 public class PlayerMovement3D : MonoBehaviour {
 	
@@ -24,8 +24,6 @@ public class PlayerMovement3D : MonoBehaviour {
 	void Update () {
 		controlVector = new Vector3(Input.GetAxis("Horizontal"), 0, Input.GetAxis("Vertical"));
 		
-		// When input drops to zero, movementVector keeps its last value, so the body keeps being
-		// pushed.
 		if( controlVector != Vector3.zero) {
 			// Get the length of the directon vector and then normalize it
 			// Dividing by the length is cheaper than normalizing when we already have the length anyway
@@ -43,6 +41,8 @@ public class PlayerMovement3D : MonoBehaviour {
 			// Multiply the normalized direction vector by the modified length
 			movementVector *= directionMagnitude;
 		}
+		else
+			movementVector = Vector3.zero;
 
 		if(groundContact){
 			if(Input.GetKey(KeyCode.Space)){
@@ -72,8 +72,6 @@ public class PlayerMovement3D : MonoBehaviour {
 		{
 			if(debug)
     		  Debug.Log("Ground Contact = false");
-			
-			groundContact = false;
 		}
 	}
 }

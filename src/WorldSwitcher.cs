@@ -110,9 +110,9 @@ public class WorldSwitcher : MonoBehaviour {
 		if(levelSwitcher.eventFired)
 		{
 			// Manual switching is only allowed after the section trigger has fired.
-			if(Input.GetKey(KeyCode.Alpha1))
+			if(Input.GetKeyDown(KeyCode.Alpha1))
 				Activate2D();
-			if(Input.GetKey(KeyCode.Alpha2))
+			if(Input.GetKeyDown(KeyCode.Alpha2))
 				Activate3D();
 		}
 	}

@@ -77,7 +77,7 @@ public class GameTests {
 		Engine.Step(KeyCode.Space);
 		Engine.Step(KeyCode.Space);
 		Assert.False(character.grounded || animator.GetBool("Grounded"));
-		Assert.Equal(0.1f, character.playerBody.velocity.y, 4);
+		Assert.Equal(5f, character.playerBody.velocity.y, 4);
 	}
 
 	[Fact]
@@ -97,11 +97,16 @@ public class GameTests {
 	[Fact]
 	public void OnlyGroundGroundsTheFeet() {
 		CharacterController2D character = Player2D();
-		GameObject feet = GameObject.Find("Feet");
-		Engine.Touch(feet, Make("Ground", "Ground"));
+		GameObject feet = GameObject.Find("Feet"), ground = Make("Ground", "Ground");
+		Engine.Touch(feet, Make("Wall"));
+		Engine.Step();
+		Assert.False(character.grounded);
+		Engine.Touch(feet, ground);
+		Engine.Step();
+		Engine.Touch(feet, Make("Crate"));
 		Engine.Step();
 		Assert.True(character.grounded);
-		Engine.Touch(feet, Make("Wall"));
+		Engine.Part(feet, ground);
 		Engine.Step();
 		Assert.False(character.grounded);
 	}
@@ -116,15 +121,16 @@ public class GameTests {
 		Engine.Step(KeyCode.UpArrow);
 		Assert.Equal(Vector3.zero, body.velocity);
 		Engine.Touch(player, ground);
+		Engine.Touch(player, Make("Wall"));
 		Engine.Step();
 		Engine.Step(KeyCode.UpArrow);
 		Assert.Equal("(0.06, 0.00, 0.00)", body.velocity.ToString());
 		Engine.Step(KeyCode.Space);
-		Assert.Equal("(0.12, 0.20, 0.00)", body.velocity.ToString());
+		Assert.Equal("(0.06, 0.20, 0.00)", body.velocity.ToString());
 		Engine.Part(player, ground);
 		Engine.Step();
 		Engine.Step(KeyCode.UpArrow);
-		Assert.Equal("(0.12, 0.20, 0.00)", body.velocity.ToString());
+		Assert.Equal("(0.06, 0.20, 0.00)", body.velocity.ToString());
 	}
 
 	[Fact]
@@ -156,6 +162,11 @@ public class GameTests {
 		hold.y = 1;
 		Assert.Equal(hold.ToString(), joint.transform.position.ToString());
 		Assert.Equal(grab.pullColor, grab.hitMaterial.color);
+		GameObject box = Make("Box");
+		box.transform.position = camera.transform.position + forward;
+		box.AddComponent<Collider>();
+		box.AddComponent<Rigidbody>();
+		Engine.Step(KeyCode.Mouse0);
 		Engine.Step();
 		Assert.Equal((1f, 0.1f), (crateBody.drag, crateBody.angularDrag));
 		Assert.Null(joint.connectedBody);

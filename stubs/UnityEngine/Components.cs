@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
 	public enum ForceMode { Force }
+	public enum ForceMode2D { Force, Impulse }
 
 	public class Rigidbody : Component {
 		public Vector3 velocity, centerOfMass;
@@ -17,8 +18,10 @@ namespace UnityEngine {
 	public class Rigidbody2D : Component {
 		public Vector2 velocity;
 
-		public void AddForce(Vector2 force) {
-			velocity = new Vector2(velocity.x + force.x * Time.deltaTime, velocity.y + force.y * Time.deltaTime);
+		// Force: by force × Time.deltaTime; Impulse: by the whole force (mass 1).
+		public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) {
+			float time = mode == ForceMode2D.Impulse ? 1 : Time.deltaTime;
+			velocity = new Vector2(velocity.x + force.x * time, velocity.y + force.y * time);
 		}
 	}
 

@@ -92,8 +92,10 @@ namespace UnityEngine {
 
 	public static class Input {
 		public static bool GetKey(KeyCode key) { return Engine.held.Contains(key); }
+		public static bool GetKeyDown(KeyCode key) { return GetKey(key) && !Engine.heldBefore.Contains(key); }
 		public static bool GetMouseButton(int button) { return button == 0 && GetKey(KeyCode.Mouse0); }
-		public static bool anyKeyDown => Engine.held.Exists(k => !Engine.heldBefore.Contains(k));
+		public static bool GetMouseButtonDown(int button) { return button == 0 && GetKeyDown(KeyCode.Mouse0); }
+		public static bool anyKeyDown => Engine.held.Exists(GetKeyDown);
 
 		// Unsmoothed: -1, 0 or 1 from the arrows.
 		public static float GetAxis(string axisName) {
