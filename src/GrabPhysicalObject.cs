@@ -116,10 +116,7 @@ public class GrabPhysicalObject : MonoBehaviour {
 		}
 	}
 	
-	/// <summary>
-	/// This distance parameter hides the field of the same name.
-	/// </summary>
-	public IEnumerator DragObject (float distance)
+	public IEnumerator DragObject (float hitDistance)
 	{
 		springJoint.connectedBody.drag = drag;
 		springJoint.connectedBody.angularDrag = angularDrag;
@@ -133,7 +130,7 @@ public class GrabPhysicalObject : MonoBehaviour {
 			ray.origin = mainCamera.transform.position - mainCamera.transform.forward;
 			
 			//Checks the distance away from the mainCamera (slightly greater so that the object can be held behind walls, etc)
-			if(Physics.Raycast(ray, out hit, distance*grabBufferZone))
+			if(Physics.Raycast(ray, out hit, hitDistance*grabBufferZone))
 			{
 				//Gets the new point of the spring joint of the moved object, which is ray distance away from main camera
 				holdPoint = ray.GetPoint(holdDistance);
