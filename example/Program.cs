@@ -1,4 +1,4 @@
-// The start: does the engine's part for the game's one level. It builds the scene in code, then plays
+// Does the engine's part for the game's one level. It builds the scene in code, then plays
 // one line of standard input a frame and prints what a player would see (see README.md).
 using System;
 using System.Collections.Generic;
