@@ -283,9 +283,9 @@ public class GameTests {
 		PlayerController controller = Make("PlayerController").AddComponent<PlayerController>();
 		GameObject[] characters = { controller.CharacterOneParent = Make("One"), controller.CharacterTwoParent = Make("Two"), controller.CharacterThreeParent = Make("Three") };
 		KeyCode[] keys = { KeyCode.Alpha1, KeyCode.Alpha2, KeyCode.Alpha3 };
-		for (int i = 0; i < 3; i++) {
+		for (int i = 0; i < keys.Length; i++) {
 			Engine.Step(keys[i]);
-			for (int j = 0; j < 3; j++)
+			for (int j = 0; j < characters.Length; j++)
 				Assert.Equal(i == j, characters[j].activeSelf);
 		}
 	}
